@@ -1,9 +1,16 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Runtime.CompilerServices;
+using torneTec.Veos.Common.Libraries.VeosObjectModel;
 using torneTec.Veos.Common.Libraries.VeosTypes;
 using torneTec.Veos.Components.SimulationControl.Entities;
 using torneTec.Veos.Components.SimulationControl.Exceptions;
 using torneTec.Veos.Components.SimulationControl.States;
+using torneTec.Veos.Simulator;
 
 namespace torneTec.Veos.Components.SimulationControl
 {
@@ -214,5 +221,273 @@ namespace torneTec.Veos.Components.SimulationControl
         /// </summary>
         void DisconnectEventConnectionStateChanged ();
         #endregion
+    }
+
+    /// <summary>
+    /// Handles one project at a time and runs its simulation on the simulator tool.
+    /// </summary>
+    public class SimulationControl : ISimulationControl
+    {
+        private readonly SimulatorTool simulator;
+
+        private Project project;
+
+        private bool firstLaunch;
+
+        private bool forwardConnectionState;
+
+        private bool simulationLoaded;
+
+        public SimulationControl() : this(new SimulatorTool())
+        {
+            // do nothing
+        }
+
+        public SimulationControl(SimulatorTool simulator)
+        {
+            this.simulator = simulator;
+            simulator.ConnectionChanged += OnConnectionChanged;
+            simulator.BreakReached += () => Notify(SimulationPaused);
+            simulator.SimulationEnded += () => Notify(SimulationCompleted);
+        }
+
+        public event StateChangedHandler StateChanged;
+
+        public event EntityPropertyChangedEventHandler ProjectChanged;
+
+        public event SubmitMessageEventHandler SubmitMessage;
+
+        public event SimulationNotificationHandler SimulationCompleted, SimulationPaused, ConnectionLost, SimulationStarted,
+            SimulationResumedFromPause, ConnectionStateChanged;
+
+        public event Action<object> FirstRunDetected, ProjectOpened, ProjectClosed, ProjectSaved, SimulationEntering;
+
+        public IControlState State => new ControlState(new SimulatorState(simulator.State), new ProjectState(project != null));
+
+        public bool IsDirty { get; private set; }
+
+        public bool IsBatchModeActive { get; set; }
+
+        public string SimulatorState => simulator.State;
+
+        public double SimulationTime => simulator.Time;
+
+        public IProject CurrentProject => project;
+
+        public bool HideReadonlyProperties { get; set; }
+
+        public bool ExportVariableDescriptionFilesAfterSaving { get; set; }
+
+        public bool FirstLaunchFlag
+        {
+            get => firstLaunch;
+            set
+            {
+                if (firstLaunch = value)
+                {
+                    FirstRunDetected?.Invoke(this);
+                }
+            }
+        }
+
+        public bool Visible
+        {
+            get => simulator.Visible;
+            set => simulator.Visible = value;
+        }
+
+        public List<IVpuEntity> VpuEntities => project?.Vpus.ToList() ?? new List<IVpuEntity>();
+
+        public bool New()
+        {
+            return Load(new Project(new Osa { Created = DateTime.Now }));
+        }
+
+        public void ShutDown()
+        {
+            simulator.ConnectionChanged -= OnConnectionChanged;
+            if (State.SimulatorState.IsStopAvailable)
+            {
+                simulator.Stop();
+            }
+            simulator.Disconnect();
+            StateChanged?.Invoke(State);
+        }
+
+        public bool Open(string osaFile)
+        {
+            return Load(Read(osaFile));
+        }
+
+        public bool Save(string filename)
+        {
+            CheckProject();
+            project.Osa.Save(filename);
+            if (ExportVariableDescriptionFilesAfterSaving)
+            {
+                foreach (var vpu in project.Vpus)
+                {
+                    File.WriteAllLines(Path.ChangeExtension(filename, vpu.Name + ".vdf"), vpu.VpuPorts.SelectMany(port => port.DataElements).Select(element => string.Join("\t",
+                        element.Name, element.HostVpuPort.Direction, element.HostVpuPort.Unit, element.InitialValueChangeable.ToString(CultureInfo.InvariantCulture))));
+                }
+            }
+            IsDirty = false;
+            ProjectSaved?.Invoke(project);
+            return true;
+        }
+
+        public bool Close(bool discardChanges)
+        {
+            CheckProject();
+            if (IsDirty && !discardChanges)
+            {
+                SubmitMessage?.Invoke(this, "The project has unsaved changes.");
+                return false;
+            }
+            project.PropertyChanged -= OnProjectChanged;
+            ProjectClosed?.Invoke(project);
+            project = null;
+            IsDirty = false;
+            StateChanged?.Invoke(State);
+            return true;
+        }
+
+        public IList<IVpuEntity> GetVpusFromOsa(string osaFile)
+        {
+            return Read(osaFile).Vpus.ToList();
+        }
+
+        public bool Download()
+        {
+            CheckProject();
+            return Command(State.SimulatorState.IsDownloadAvailable, () =>
+            {
+                if (!simulator.IsConnected)
+                {
+                    simulator.Connect();
+                }
+                simulator.Download(project.Osa);
+                simulationLoaded = true;
+            });
+        }
+
+        public bool Start()
+        {
+            return Command(State.SimulatorState.IsStartAvailable, () =>
+            {
+                var resume = simulator.State == "Paused";
+                if (!resume)
+                {
+                    SimulationEntering?.Invoke(project);
+                }
+                simulator.Start();
+                (resume ? SimulationResumedFromPause : SimulationStarted)?.Invoke();
+            });
+        }
+
+        public bool Step()
+        {
+            return Command(State.SimulatorState.IsStepAvailable, simulator.Step);
+        }
+
+        public bool Pause()
+        {
+            return Command(State.SimulatorState.IsPauseAvailable, () =>
+            {
+                simulator.Pause();
+                SimulationPaused?.Invoke();
+            });
+        }
+
+        public bool Stop()
+        {
+            return Command(State.SimulatorState.IsStopAvailable, simulator.Stop);
+        }
+
+        public int ConnectUnconnectedPortsByName()
+        {
+            CheckProject();
+            return project.ConnectUnconnectedPortsByName();
+        }
+
+        public void ConnectEventConnectionStateChanged()
+        {
+            forwardConnectionState = true;
+        }
+
+        public void DisconnectEventConnectionStateChanged()
+        {
+            forwardConnectionState = false;
+        }
+
+        private static Project Read(string osaFile)
+        {
+            try
+            {
+                return new Project(Osa.Load(osaFile));
+            }
+            catch (Exception exception)
+            {
+                throw new OsimControlException($"{osaFile} cannot be opened: {exception.Message}", exception);
+            }
+        }
+
+        private bool Load(Project loaded)
+        {
+            if (project != null && !Close(false))
+            {
+                return false;
+            }
+            project = loaded;
+            project.PropertyChanged += OnProjectChanged;
+            ProjectOpened?.Invoke(project);
+            StateChanged?.Invoke(State);
+            return true;
+        }
+
+        private void CheckProject()
+        {
+            if (project == null)
+            {
+                throw new NoProjectException();
+            }
+        }
+
+        private bool Command(bool available, Action action, [CallerMemberName] string command = null)
+        {
+            if (!available)
+            {
+                SubmitMessage?.Invoke(this, $"{command} is not possible while the simulator is {simulator.State}.");
+                return false;
+            }
+            action();
+            StateChanged?.Invoke(State);
+            return true;
+        }
+
+        private void Notify(SimulationNotificationHandler handler)
+        {
+            handler?.Invoke();
+            StateChanged?.Invoke(State);
+        }
+
+        private void OnProjectChanged(object sender, PropertyChangedEventArgs eventArguments)
+        {
+            IsDirty = true;
+            ProjectChanged?.Invoke(sender, eventArguments);
+        }
+
+        private void OnConnectionChanged()
+        {
+            if (forwardConnectionState)
+            {
+                ConnectionStateChanged?.Invoke();
+            }
+            if (!simulator.IsConnected && simulationLoaded)
+            {
+                simulationLoaded = false;
+                Notify(ConnectionLost);
+            }
+        }
     }
 }
