@@ -70,14 +70,12 @@ namespace torneTec.Veos.Components.SimulationControl.Tests
             control.ExportVariableDescriptionFilesAfterSaving = true;
             control.ProjectChanged += (sender, eventArguments) => events.Add(sender);
             control.ProjectSaved += events.Add;
-            var file = Path.GetTempFileName();
-
             Settable().ToList().ForEach(edit => edit.Item2.SetValue(edit.Item1, Convert.ChangeType(3, edit.Item2.PropertyType)));
             Assert.True(control.IsDirty && events.Count == 16 && events.Last() == Element(1, 1));
-            Assert.True(control.Save(file) && !control.IsDirty && events.Last() == Project);
+            Assert.True(control.Save("edited.osa") && !control.IsDirty && events.Last() == Project);
 
-            Assert.Equal("Torque[0]\tOutgoing\tNm\t3", File.ReadAllLines(Path.ChangeExtension(file, "Controller.vdf"))[0]);
-            control.Open(file);
+            Assert.Equal("Torque[0]\tOutgoing\tNm\t3", File.ReadAllLines("edited.Controller.vdf")[0]);
+            control.Open("edited.osa");
             Assert.All(Settable(), edit => Assert.Equal(Convert.ChangeType(3, edit.Item2.PropertyType), edit.Item2.GetValue(edit.Item1)));
         }
 
@@ -91,8 +89,11 @@ namespace torneTec.Veos.Components.SimulationControl.Tests
             Project.RemoveVpu(Project.Vpus[0]);
             Project.ImportVpu(vpus[0], true);
             Project.ImportVpu(vpus[1], true);
-            Assert.True(Element(1, 0).Project == Project && Project.Buses.Single().Name == "CAN1");
+            Assert.Same(Project, Element(1, 0).Project);
             Assert.Throws<OsimControlException>(() => Project.ImportVpu(vpus[0], true));
+            control.Save("imported.osa");
+            control.Open("imported.osa");
+            Assert.Equal("CAN1", Project.Buses.Single().Name);
 
             control.ProjectChanged += (sender, eventArguments) => events.Add(Project.AutoconnectActive);
             Assert.Equal(3, control.ConnectUnconnectedPortsByName());
@@ -105,15 +106,13 @@ namespace torneTec.Veos.Components.SimulationControl.Tests
         [Fact]
         public void ConnectVpuPortsAndPortConnectionsConnectElementsForGoodOrRefuseAndShowInAPropertyGrid()
         {
-            var file = Path.GetTempFileName();
-
             Action connect = () => Project.ConnectVpuPorts("Controller", "Torque", "Plant", "Torque", 0, 0);
             connect();
             var connection = Project.VpuPortElementConnections.Single();
             Assert.True(connection.Value.ReceivedFrom.ConnectedTo.Single() == connection.Value && Element(0, 0).IsConnected);
             Assert.Equal("Torque[0] 1.5 Plant.Torque", $"{connection.Key.Item1.Name} {connection.Key.Item2.InitialValue} {Port(0, 0).SendsTo.Single()}");
-            control.Save(file);
-            control.Open(file);
+            control.Save("connected.osa");
+            control.Open("connected.osa");
 
             Assert.Equal("Controller.Torque", Port(1, 0).ReceivesFrom);
             Assert.Throws<OsimControlException>(() => Project.ConnectVpuPorts("Plant", "Torque", "Controller", "Torque", 0, 0));
