@@ -457,7 +457,7 @@ namespace torneTec.Veos.Components.SimulationControl
         {
             if (!available)
             {
-                SubmitMessage?.Invoke(this, $"{command} is not possible while the simulator is {simulator.State}.");
+                SubmitMessage?.Invoke(this, $"{command} is not possible in state {simulator.State}.");
                 return false;
             }
             action();

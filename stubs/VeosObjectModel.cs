@@ -151,7 +151,7 @@ namespace torneTec.Veos.Common.Libraries.VeosObjectModel
         // do nothing
     }
 
-    /// <summary>A connection of one source element to one destination element, each named by VPU, port and element index.</summary>
+    /// <summary>A source element connected to a destination element, each named by VPU, port and index.</summary>
     public class VpuPortElementConnection : IVpuPortElementConnection
     {
         public string SourceVpu { get; set; }

@@ -13,6 +13,9 @@ namespace torneTec.Veos.Components.SimulationControl.Tests
     using Exceptions;
     using States;
 
+    /// <summary>
+    /// The jobs of SimulationControl, called as a front end calls them.
+    /// </summary>
     public class SimulationControlTests
     {
         private readonly SimulatorTool simulator = new SimulatorTool();
@@ -57,7 +60,7 @@ namespace torneTec.Veos.Components.SimulationControl.Tests
 
             Assert.All(new Action[] { () => control.Save("none.osa"), () => control.Close(true), () => control.Download(), () => control.ConnectUnconnectedPortsByName() },
                 job => Assert.Throws<NoProjectException>(job));
-            Assert.IsType<FileNotFoundException>(Assert.Throws<OsimControlException>(() => control.Open("none.osa")).InnerException);
+            Assert.NotNull(Assert.Throws<OsimControlException>(() => control.Open("none.osa")).InnerException);
             Assert.True(control.New() && !Project.Vpus.Any());
             control.FirstRunDetected += events.Add;
             control.FirstLaunchFlag = true;

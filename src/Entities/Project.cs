@@ -10,7 +10,7 @@ using torneTec.Veos.Components.SimulationControl.Exceptions;
 namespace torneTec.Veos.Components.SimulationControl.Entities
 {
     /// <summary>
-    /// A project of an .osa file; its entities report their changes through PropertyChanged.
+    /// A project of an .osa file; its entities report changes through PropertyChanged.
     /// </summary>
     public class Project : IProject, INotifyPropertyChanged
     {
@@ -105,7 +105,7 @@ namespace torneTec.Veos.Components.SimulationControl.Entities
 
         public void RemoveVpu(string vpuName)
         {
-            RemoveVpu(Vpus.FirstOrDefault(vpu => vpu.Name == vpuName) ?? throw new OsimControlException($"The project holds no VPU named {vpuName}."));
+            RemoveVpu(Vpus.FirstOrDefault(vpu => vpu.Name == vpuName) ?? throw new OsimControlException($"No VPU named {vpuName}."));
         }
 
         public void InitVpuConnections()
@@ -189,7 +189,7 @@ namespace torneTec.Veos.Components.SimulationControl.Entities
         private VpuPortDataElementEntity FindElement(string vpuName, string portName, uint elementIndex)
         {
             return Elements.FirstOrDefault(element => element.VpuName == vpuName && element.VpuPortName == portName && element.ElementIndex == elementIndex)
-                ?? throw new OsimControlException($"No element {vpuName}.{portName}[{elementIndex}] in the project.");
+                ?? throw new OsimControlException($"No element {vpuName}.{portName}[{elementIndex}].");
         }
     }
 }
