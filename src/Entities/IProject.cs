@@ -74,7 +74,7 @@ namespace torneTec.Veos.Components.SimulationControl.Entities
         /// Connects one source element to one destination element, found by VPU name, port name and
         /// element index.
         /// </summary>
-        void ConnectVpuPorts(string sourceVpu, string sourcePortName, string destVpu, string desPortName,
+        void ConnectVpuPorts(string sourceVpu, string sourcePortName, string destVpu, string destPortName,
             uint sourceElementIndex, uint destElementIndex);
     }
 }

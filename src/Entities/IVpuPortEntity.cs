@@ -75,7 +75,7 @@ namespace torneTec.Veos.Components.SimulationControl.Entities
         /// </summary>
         void AddVpuPortConnection (uint elementIndex, IVpuPortDataElementEntity vpuPortElement);
 
-        void RemoveVpuPortConnection (IVpuPortDataElementEntity vpuPortEntity);
+        void RemoveVpuPortConnection (IVpuPortDataElementEntity vpuPortElement);
 
         /// <summary>
         /// Both indices are needed because elements of a vector port can be wired one by one.

@@ -146,10 +146,10 @@ namespace torneTec.Veos.Components.SimulationControl.Entities
             return count;
         }
 
-        public void ConnectVpuPorts(string sourceVpu, string sourcePortName, string destVpu, string desPortName,
+        public void ConnectVpuPorts(string sourceVpu, string sourcePortName, string destVpu, string destPortName,
             uint sourceElementIndex, uint destElementIndex)
         {
-            Connect(FindElement(sourceVpu, sourcePortName, sourceElementIndex), FindElement(destVpu, desPortName, destElementIndex));
+            Connect(FindElement(sourceVpu, sourcePortName, sourceElementIndex), FindElement(destVpu, destPortName, destElementIndex));
         }
 
         internal void Connect(IVpuPortDataElementEntity source, IVpuPortDataElementEntity destination)

@@ -79,9 +79,9 @@ namespace torneTec.Veos.Components.SimulationControl.Entities
             project.ConnectVpuPorts(Vpu.Name, Name, vpuPortElement.VpuName, vpuPortElement.VpuPortName, elementIndex, vpuPortElement.ElementIndex);
         }
 
-        public void RemoveVpuPortConnection(IVpuPortDataElementEntity vpuPortEntity)
+        public void RemoveVpuPortConnection(IVpuPortDataElementEntity vpuPortElement)
         {
-            foreach (var pair in DataElements.Zip(vpuPortEntity.HostVpuPort.DataElements, Tuple.Create))
+            foreach (var pair in DataElements.Zip(vpuPortElement.HostVpuPort.DataElements, Tuple.Create))
             {
                 project.Disconnect(pair.Item1, pair.Item2);
             }
